@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// Component with no members; adding it to an object does nothing at runtime.
+/// </summary>
+public class LavaBallRotation : MonoBehaviour
+{
+    
+
+   
+}

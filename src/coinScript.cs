@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// It has no members, so attaching it changes nothing by itself.
+/// </summary>
+public class coinScript : MonoBehaviour {
+
+}
