@@ -1,5 +1,14 @@
 using UnityEngine;
 
+public enum Direction
+{
+    Center,
+    Left,
+    LeftToCenter,
+    Right,
+    RightToCenter
+}
+
 public class PathTurn : MonoBehaviour
 {
     VacuumShaders.CurvedWorld.CurvedWorld_Controller curvedWorld;

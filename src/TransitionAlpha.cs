@@ -2,6 +2,20 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Events;
 
+public enum EaseType
+{
+    Linear,
+    EaseInQuad,
+    EaseOutQuad
+}
+
+public enum TweenType
+{
+    Once,
+    Loop,
+    PingPong
+}
+
 [System.Serializable]
 public class TransitionParams
 {

@@ -217,6 +217,7 @@ public class _ScoreManager : MonoBehaviour
 		// are saved.
 		CancelInvoke ("Score_Update");//shuts off the invoke repeating
 		DataManager.data.TotalCoins += _Coins;
+		DataManager.data.RedDiamonds = RedDiamonds;
 		_TotalDistanceCovered += _DistanceCovered;
 
 		HighScoreGO.text = _MaxScore.ToString ();
