@@ -242,8 +242,9 @@ public class _ScoreManager : MonoBehaviour
 		_Coins = 0;
 
 		_DistanceCovered = 0;
-		// Restarts the tick at once; GameOver must have cancelled the previous repeat, or two
-		// would run and distance would rise twice as fast.
+		// Restarts the tick at once; the running repeat (Start's, on the first play) is cancelled
+		// first, or two would run and distance would rise twice as fast.
+		CancelInvoke ("Score_Update");
 		InvokeRepeating ("Score_Update", 0f, 0.15f);
 
 		showMaxScorePopUp = true;

@@ -11,7 +11,7 @@ namespace UnityEngine
         static int lastId;
         internal readonly int id = ++lastId;
         internal bool destroyed;
-        public string name;
+        public virtual string name { get; set; }
 
         static bool IsNull(Object o) => o is null || o.destroyed;
 
@@ -99,10 +99,13 @@ namespace UnityEngine
 
         static object Map(object value, Dictionary<Object, Object> map) => value is Object o && map.TryGetValue(o, out Object copy) ? copy : value;
 
-        // Removes the object at the end of the frame.
+        // Removes the object at the end of the frame; null is ignored.
         public static void Destroy(Object obj)
         {
-            Engine.destroyQueue.Add(obj);
+            if (obj)
+            {
+                Engine.destroyQueue.Add(obj);
+            }
         }
 
         public static void DontDestroyOnLoad(Object target)
@@ -115,12 +118,12 @@ namespace UnityEngine
             return found.Length > 0 ? found[0] : null;
         }
 
-        public static T[] FindObjectsOfType<T>() where T : Object
+        public static T[] FindObjectsOfType<T>(bool includeInactive = false) where T : Object
         {
             var found = new List<T>();
             foreach (GameObject go in Engine.objects.ToArray())
             {
-                if (!go.destroyed && Engine.InScene(go) && go.activeInHierarchy)
+                if (!go.destroyed && Engine.InScene(go) && (includeInactive || go.activeInHierarchy))
                 {
                     foreach (Component c in go.components)
                     {
@@ -263,7 +266,18 @@ namespace UnityEngine
 
         public GameObject gameObject => go;
         public Transform transform => go.transform;
-        public string tag => go.tag;
+
+        public override string name
+        {
+            get => go.name;
+            set => go.name = value;
+        }
+
+        public string tag
+        {
+            get => go.tag;
+            set => go.tag = value;
+        }
         public bool CompareTag(string value) => go.CompareTag(value);
         public T GetComponent<T>() => go.GetComponent<T>();
         public T GetComponentInChildren<T>() => go.GetComponentInChildren<T>();
