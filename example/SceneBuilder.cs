@@ -42,7 +42,7 @@ public class SceneBuilder
         GameObject saveMe = Make("SaveMe", gameOver);
         GameObject scorePanel = Make("Score", gameOver);
         pauseMenu = Panel("Pause");
-        GameObject objectiveCleared = Panel("ObjectiveCleared");
+        GameObject objectiveCleared = Message("ObjectiveCleared", "Objective cleared!");
         GameObject upgradeStore = Panel("UpgradeStore");
         GameObject coinStore = Panel("CoinStore");
         coinStore.AddComponent<Store>();
@@ -124,10 +124,11 @@ public class SceneBuilder
         {
             objectives._ListOfObjectives.Add(Make("Objective" + i, objectiveList).AddComponent<Toggle>());
         }
+        // Objectives cleared during the run show on the hud.
         objectives.showUpToggle = new Toggle[3];
         for (int i = 0; i < 3; i++)
         {
-            GameObject slot = Make("Cleared" + i, objectiveCleared);
+            GameObject slot = Make("Cleared" + i, hud);
             objectives.showUpToggle[i] = slot.AddComponent<Toggle>();
             Label(slot, "Objective");
             slot.SetActive(false);

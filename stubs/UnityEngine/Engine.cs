@@ -28,7 +28,7 @@ namespace UnityEngine
         {
             public MonoBehaviour target;
             public string method;
-            public float due, rate;
+            public double due, rate;
             public bool cancelled;
         }
 
@@ -36,7 +36,7 @@ namespace UnityEngine
         {
             public MonoBehaviour owner;
             public IEnumerator routine;
-            public float resumeAt;
+            public double resumeAt;
             public int frame;
             public bool done;
         }
@@ -106,7 +106,7 @@ namespace UnityEngine
             SendAll(behaviours.ToArray(), "Update");
             foreach (Invocation inv in invokes.ToArray())
             {
-                if (!inv.cancelled && inv.due <= Time.time)
+                if (!inv.cancelled && inv.due <= Time.time + 1e-6)
                 {
                     inv.due += inv.rate;
                     inv.cancelled = inv.rate <= 0;
@@ -116,7 +116,7 @@ namespace UnityEngine
             invokes.RemoveAll(i => i.cancelled);
             foreach (Coroutine co in coroutines.ToArray())
             {
-                if (!co.done && co.resumeAt <= Time.time && co.frame < frameCount)
+                if (!co.done && co.resumeAt <= Time.time + 1e-6 && co.frame < frameCount)
                 {
                     Step(co);
                 }
@@ -380,7 +380,7 @@ namespace UnityEngine
     {
         public static float timeScale = 1;
         // Scaled time since load; Invoke and WaitForSeconds count it.
-        internal static float time;
+        internal static double time;
         public static float deltaTime => Engine.FrameTime * timeScale;
     }
 
