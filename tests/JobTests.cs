@@ -159,9 +159,11 @@ public class JobTests : GameTest
     {
         Launch();
         Play();
+        Touch(scene.powerUps["RedDiamond"]);
         Die();
         Assert.True(_GameManager.Instance.isPlayerDead);
         Assert.Contains("submitted to best_score", Printed);
+        Assert.Equal(1, DataManager.data.RedDiamonds);
         Assert.Equal(1, DataManager.data.GamesPlayed);
         Assert.Equal(scene.scoreManager._Score, DataManager.data.BestScore);
         Wait(1.1f);

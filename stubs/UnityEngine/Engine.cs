@@ -10,7 +10,7 @@ namespace UnityEngine
     public static class Engine
     {
         public const float FrameTime = 0.02f;
-        public static bool loaded;
+        internal static bool loaded;
         // Set by Application.Quit; the start's loop ends on it.
         public static bool quit;
 
@@ -237,7 +237,17 @@ namespace UnityEngine
             }
         }
 
+        // OnDisable for the object and its children; their coroutines stop.
         internal static void Deactivate(GameObject go)
+        {
+            Disable(go);
+            foreach (Coroutine co in coroutines)
+            {
+                co.done |= !co.owner.gameObject.activeInHierarchy;
+            }
+        }
+
+        static void Disable(GameObject go)
         {
             foreach (Component c in go.components.ToArray())
             {
@@ -249,11 +259,7 @@ namespace UnityEngine
             }
             foreach (Transform child in go.transform.children.ToArray())
             {
-                Deactivate(child.gameObject);
-            }
-            foreach (Coroutine co in coroutines)
-            {
-                co.done |= !co.owner.gameObject.activeInHierarchy;
+                Disable(child.gameObject);
             }
         }
 
