@@ -65,34 +65,44 @@ namespace UnityEngine
         // hierarchy (also inside arrays and lists) are pointed at the matching copies.
         static void CopyFields(Component from, Component to, Dictionary<Object, Object> map)
         {
-            for (Type t = from.GetType(); t != typeof(Component); t = t.BaseType)
+            foreach (var f in OwnFields(from.GetType()))
+            {
+                if (f.IsDefined(typeof(NonSerializedAttribute), false))
+                {
+                    continue;
+                }
+                object value = f.GetValue(from);
+                if (value is Array array)
+                {
+                    var copy = (Array)array.Clone();
+                    for (int i = 0; i < copy.Length; i++)
+                    {
+                        copy.SetValue(Map(copy.GetValue(i), map), i);
+                    }
+                    value = copy;
+                }
+                else if (value is IList list && value.GetType().IsGenericType)
+                {
+                    var copy = (IList)Activator.CreateInstance(value.GetType());
+                    foreach (object item in list)
+                    {
+                        copy.Add(Map(item, map));
+                    }
+                    value = copy;
+                }
+                f.SetValue(to, Map(value, map));
+            }
+        }
+
+        // The fields a component's own classes declare: the engine's state in Component and
+        // Object is left out.
+        internal static IEnumerable<System.Reflection.FieldInfo> OwnFields(Type type)
+        {
+            for (Type t = type; t != typeof(Component); t = t.BaseType)
             {
                 foreach (var f in t.GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly))
                 {
-                    if (f.IsDefined(typeof(NonSerializedAttribute), false))
-                    {
-                        continue;
-                    }
-                    object value = f.GetValue(from);
-                    if (value is Array array)
-                    {
-                        var copy = (Array)array.Clone();
-                        for (int i = 0; i < copy.Length; i++)
-                        {
-                            copy.SetValue(Map(copy.GetValue(i), map), i);
-                        }
-                        value = copy;
-                    }
-                    else if (value is IList list && value.GetType().IsGenericType)
-                    {
-                        var copy = (IList)Activator.CreateInstance(value.GetType());
-                        foreach (object item in list)
-                        {
-                            copy.Add(Map(item, map));
-                        }
-                        value = copy;
-                    }
-                    f.SetValue(to, Map(value, map));
+                    yield return f;
                 }
             }
         }
@@ -184,14 +194,11 @@ namespace UnityEngine
         public T AddComponent<T>() where T : Component
         {
             var c = (T)Activator.CreateInstance(typeof(T), true);
-            for (Type t = typeof(T); t != typeof(Component); t = t.BaseType)
+            foreach (var f in OwnFields(typeof(T)))
             {
-                foreach (var f in t.GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly))
+                if (f.GetValue(c) == null && (f.FieldType.IsArray || f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>) || f.FieldType == typeof(Events.UnityEvent)))
                 {
-                    if (f.GetValue(c) == null && (f.FieldType.IsArray || f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>) || f.FieldType == typeof(Events.UnityEvent)))
-                    {
-                        f.SetValue(c, f.FieldType.IsArray ? Array.CreateInstance(f.FieldType.GetElementType(), 0) : Activator.CreateInstance(f.FieldType));
-                    }
+                    f.SetValue(c, f.FieldType.IsArray ? Array.CreateInstance(f.FieldType.GetElementType(), 0) : Activator.CreateInstance(f.FieldType));
                 }
             }
             Attach(c);
