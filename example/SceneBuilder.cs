@@ -159,6 +159,7 @@ public class SceneBuilder
         scoreManager.DistancePopUp.transform.position = scoreManager._OutPanel.position;
         scoreManager.BestScoreText = Label(hud, "NewBestScore", "New best score!");
         GameObject magnetBar = Make("MagnetBar", hud);
+        magnetBar.AddComponent<Image>();
         magnetBar.SetActive(false);
         tutorial.hintPanel = Make("TutorialHint", hud);
         hintText = tutorial.hintText = Label(tutorial.hintPanel, "Hint");

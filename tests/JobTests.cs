@@ -1,3 +1,4 @@
+using System.Text.RegularExpressions;
 using UnityEngine;
 using VacuumShaders.CurvedWorld;
 using Xunit;
@@ -35,7 +36,7 @@ public class JobTests : GameTest
         Assert.Equal("InitialChunk", scene.path.transform.GetChild(0).name);
         Assert.Equal(2 * PathManager.chunkSize, scene.path.transform.GetChild(2).position.z);
         Assert.Equal("3", scene.timerText.text);
-        Assert.Same(scene.sound.tick, scene.sound.SFX_Source.lastOneShot);
+        Assert.Contains("[Audio] Effects plays Tick once", Printed);
         Wait(1);
         Assert.Equal("2", scene.timerText.text);
         Wait(3);
@@ -66,15 +67,13 @@ public class JobTests : GameTest
         Animator animator = scene.player.GetComponent<Animator>();
         Tap("Jump");
         Assert.True(animator.GetBool("Jump"));
-        Assert.Same(scene.sound.jump, scene.sound.SFX_Source.lastOneShot);
-        scene.sound.SFX_Source.lastOneShot = null;
         Tap("Jump");
-        Assert.Null(scene.sound.SFX_Source.lastOneShot);
+        Assert.Single(Regex.Matches(Printed, "Effects plays Jump once"));
         Wait(0.2f);
         Assert.False(animator.GetBool("Jump"));
         Tap("Slide");
         Assert.True(animator.GetBool("Slide"));
-        Assert.Same(scene.sound.slide, scene.sound.SFX_Source.lastOneShot);
+        Assert.Contains("[Audio] Effects plays Slide once", Printed);
     }
 
     [Fact]

@@ -1,5 +1,5 @@
 // Stand-in for Unity's built-in components and assets (Unity cannot be had here): plain physics
-// boxes, animator parameters, audio state, blank art placeholders and printed gizmos.
+// boxes, animator parameters, printed audio, blank art placeholders and printed gizmos.
 using System;
 using System.Collections.Generic;
 
@@ -57,41 +57,59 @@ namespace UnityEngine
         public void SetTrigger(string name) => parameters[name] = true;
     }
 
+    // Prints what a player would hear: each clip a source starts, pauses, resumes or stops, and
+    // each one-shot.
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
         bool paused;
         public bool isPlaying { get; private set; }
-        // The clip of the last PlayOneShot, for the start and the tests to see.
-        public AudioClip lastOneShot;
 
         public void Play()
         {
             isPlaying = true;
             paused = false;
+            Say("plays " + clip?.name);
         }
 
         public void Stop()
         {
+            if (isPlaying || paused)
+            {
+                Say("stops " + clip?.name);
+            }
             isPlaying = false;
             paused = false;
         }
 
         public void Pause()
         {
+            if (isPlaying)
+            {
+                Say("pauses " + clip?.name);
+            }
             paused = isPlaying;
             isPlaying = false;
         }
 
         public void UnPause()
         {
+            if (paused)
+            {
+                Say("resumes " + clip?.name);
+            }
             isPlaying |= paused;
             paused = false;
         }
 
         public void PlayOneShot(AudioClip clip)
         {
-            lastOneShot = clip;
+            Say("plays " + clip?.name + " once");
+        }
+
+        void Say(string what)
+        {
+            Console.WriteLine("[Audio] " + name + " " + what);
         }
     }
 
