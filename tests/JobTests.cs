@@ -74,6 +74,9 @@ public class JobTests : GameTest
         Tap("Slide");
         Assert.True(animator.GetBool("Slide"));
         Assert.Contains("[Audio] Effects plays Slide once", Printed);
+        // The right wall's box stops the player, give or take the last frame's step.
+        Wait(5);
+        Assert.InRange(scene.player.transform.position.x, 2, 2 + 3.5f * Engine.FrameTime);
     }
 
     [Fact]

@@ -341,6 +341,10 @@ namespace UnityEngine
                         var pair = (live[i], live[j]);
                         now.Add(pair);
                         bool trigger = live[i].isTrigger || live[j].isTrigger;
+                        if (!trigger)
+                        {
+                            Separate(live[i], live[j]);
+                        }
                         if (!touching.Contains(pair))
                         {
                             Contact(pair, trigger ? "OnTriggerEnter" : "OnCollisionEnter");
@@ -361,6 +365,37 @@ namespace UnityEngine
                 }
             }
             touching = now;
+        }
+
+        // A solid box keeps a Rigidbody out: when only one of the two has one, it moves back along the
+        // axis of least overlap until the boxes just touch. No forces, gravity or velocities.
+        static void Separate(Collider a, Collider b)
+        {
+            bool aMoves = a.GetComponent<Rigidbody>() != null;
+            if (aMoves == (b.GetComponent<Rigidbody>() != null))
+            {
+                return;
+            }
+            Collider mover = aMoves ? a : b, solid = aMoves ? b : a;
+            Vector3 gap = mover.transform.position + mover.center - solid.transform.position - solid.center;
+            float[] push =
+            {
+                Push(gap.x, mover.size.x + solid.size.x),
+                Push(gap.y, mover.size.y + solid.size.y),
+                Push(gap.z, mover.size.z + solid.size.z)
+            };
+            int axis = 0;
+            for (int k = 1; k < 3; k++)
+            {
+                axis = Math.Abs(push[k]) < Math.Abs(push[axis]) ? k : axis;
+            }
+            mover.transform.position = mover.transform.position + new Vector3(axis == 0 ? push[0] : 0, axis == 1 ? push[1] : 0, axis == 2 ? push[2] : 0);
+        }
+
+        // How far to move along one axis so two boxes, centres `gap` apart, just touch.
+        static float Push(float gap, float sizes)
+        {
+            return (gap < 0 ? -sizes : sizes) / 2 - gap;
         }
 
         static void Contact((Collider, Collider) pair, string message)
