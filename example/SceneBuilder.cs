@@ -97,7 +97,7 @@ public class SceneBuilder
         sound = soundObject.AddComponent<_SoundManager>();
         sound.BG_Source = Make("Music", soundObject).AddComponent<AudioSource>();
         sound.SFX_Source = Make("Effects", soundObject).AddComponent<AudioSource>();
-        sound.menuMusic = Art<AudioClip>("MenuMusic");
+        sound.menuMusic = sound.BG_Source.clip = Art<AudioClip>("MenuMusic");
         sound.gameplayMusic = Art<AudioClip>("GameplayMusic");
         sound.buttonClick = Art<AudioClip>("ButtonClick");
         sound.tick = Art<AudioClip>("Tick");

@@ -322,6 +322,10 @@ public class JobTests : GameTest
     public void SoundToggleAndSettingsButtonsSlide()
     {
         Launch();
+        Assert.Contains("[Audio] Music plays MenuMusic", Printed);
+        Tap("Sound");
+        Assert.False(scene.sound.BG_Source.isPlaying);
+        Tap("Sound");
         TransitionMove button = _GameManager.Instance.allAnimators[1];
         Tap("SettingsButtonOnPress");
         Wait(0.4f);

@@ -62,6 +62,7 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
+        public bool playOnAwake = true;
         bool paused;
         public bool isPlaying { get; private set; }
 

@@ -227,6 +227,11 @@ namespace UnityEngine
                     }
                     EnabledChanged(mb);
                 }
+                // As in Unity, a source set to play on awake starts its clip whenever its object wakes.
+                else if (c is AudioSource source && only == null && source.enabled && source.playOnAwake && source.clip != null)
+                {
+                    source.Play();
+                }
             }
             if (only == null)
             {
