@@ -18,6 +18,7 @@ public class SceneBuilder
     public readonly PathManager path;
     public readonly CurvedWorld_Controller curvedWorld;
     public readonly _PlayerMovement runner;
+    public readonly ObjectHandler handler;
     public readonly TransitionAlpha fade;
     public readonly GameObject canvas, mainMenu, hud, pauseMenu, player;
     public readonly GameObject coinPrefab, firePrefab, bridge;
@@ -251,7 +252,7 @@ public class SceneBuilder
         path.initial_Chunk = initial;
         path.chunks = new[] { initial, chunk, chunk };
 
-        ObjectHandler handler = Make("ObjectHandler").AddComponent<ObjectHandler>();
+        handler = Make("ObjectHandler").AddComponent<ObjectHandler>();
         firePrefab = Obstacle("Fire");
         firePrefab.AddComponent<LavaBallRotation>();
         GameObject handlerCoin = Pickup("HandlerCoin", "coin");

@@ -51,10 +51,11 @@ public class ObjectHandler : MonoBehaviour
         int random = nextIndex;
         // Keeps drawing until the pick differs from the previous slot, so the same object never
         // appears twice in a row. With one entry the loop is skipped.
+        int lastIndex = (nextIndex + objectList.Count - 1) % objectList.Count;
         while (objectList.Count > 1)
         {
             random = Random.Range(0, objectList.Count);
-            if (nextIndex != random)
+            if (lastIndex != random)
             {
                 nextIndex = random;
                 break;

@@ -11,7 +11,9 @@ public class RotateScript : MonoBehaviour
 
         
         // While the magnet is on, coins within 10 units fly to the coin picker at 20 units per
-        // second. The magnet turns off 10 seconds after it is scheduled.
+        // second. Each frame pushes StopCoins back, so it turns the magnet off only 10 seconds
+        // after this coin last saw it on, and calls from earlier frames cannot cut a later magnet
+        // short.
         if(_GameManager.Instance.magnetOn)
         {
             if(Vector3.Distance(this.transform.position,_Player_PickUps.pickUps.gameObject.transform.position) < 10)
@@ -20,6 +22,7 @@ public class RotateScript : MonoBehaviour
 
             }
 
+            CancelInvoke("StopCoins");
             Invoke("StopCoins", 10);
         }
 

@@ -237,9 +237,9 @@ public class TransitionAlpha : BaseTween
                     completeAction.Invoke();
                     completeAction.RemoveAllListeners();
                     break;
-                // Loop jumps back to the start alpha. t_ resets to 0 even when playing in reverse.
+                // Loop jumps back to the start alpha, and t_ to the end it counts from.
                 case TweenType.Loop:
-                    t_ = 0;
+                    t_ = dir_ == 1 ? 0 : currentParam_.duration;
                     temp_ = target;
                     temp_.a = dir_ == 1 ? from : to;
                     target = temp_;

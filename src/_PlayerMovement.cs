@@ -32,7 +32,7 @@ public class _PlayerMovement : MonoBehaviour
     }
 
     /// <summary>
-    /// The vertical component is recomputed every frame, and controller.Move scales by deltaTime so
+    /// Gravity lowers the vertical speed every frame, and controller.Move scales by deltaTime so
     /// speed stays independent of frame rate.
     /// </summary>
     void Movement()
@@ -46,8 +46,8 @@ public class _PlayerMovement : MonoBehaviour
     void ForWordMovement()
     {
         // Only sideways motion comes from device tilt, halved, then turned into world space by the
-        // player's rotation.
-        moveDirection = new Vector3(Input.acceleration.x/2, 0f, 0f);
+        // player's rotation. The vertical speed from Jump and gravity is kept.
+        moveDirection = new Vector3(Input.acceleration.x/2, moveDirection.y, 0f);
         moveDirection = transform.TransformDirection(moveDirection);  
         Vector3 vec = transform.position;
 

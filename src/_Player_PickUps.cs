@@ -41,6 +41,7 @@ public class _Player_PickUps : MonoBehaviour
             _GameManager.Instance.isMagnetPick = true;
             _GameManager.Instance.magnetBar.SetActive(true);
             _GameManager.Instance.MagnetWall.SetActive(true);
+            CancelInvoke("StopMegnet");
             Invoke("StopMegnet", _StoreManagers.instance._MagnetsTime);
             magnetsThisRun++;
             ObjectiveManager.Instance.UpdateObjective(magnetsThisRun, "Magnets");

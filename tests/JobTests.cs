@@ -64,6 +64,7 @@ public class JobTests : GameTest
         Assert.True(scene.player.transform.position.x > 0.5f);
         Assert.Equal(-8.8f, scene.player.transform.position.y);
         Assert.Equal(-3.2f, scene.player.transform.position.z);
+        Shield();
         Animator animator = scene.player.GetComponent<Animator>();
         Tap("Jump");
         Assert.True(animator.GetBool("Jump"));
@@ -77,12 +78,27 @@ public class JobTests : GameTest
         // The right wall's box stops the player, give or take the last frame's step.
         Wait(5);
         Assert.InRange(scene.player.transform.position.x, 2, 2 + 3.5f * Engine.FrameTime);
+        // Touching the wall stops steering until the collision ends, so every other frame ends
+        // at the wall.
+        Engine.Frame();
+        float x = scene.player.transform.position.x;
+        Engine.Frame();
+        Assert.Equal(2f, System.Math.Min(x, scene.player.transform.position.x), 3);
     }
 
     [Fact]
     public void TheWorldScrollsRecyclesAndBends()
     {
-        Launch();
+        scene = new SceneBuilder();
+        // A pick never repeats the slot used last, so two pooled objects take turns. Placed
+        // beyond the bridge, they never reach its trigger ahead of the player.
+        scene.handler.objectsToSpwn = new[] { scene.firePrefab, scene.handler.objectsToSpwn[3] };
+        scene.handler.minRange = scene.handler.maxRange = 200;
+        Engine.Load();
+        Engine.Frame();
+        Wait(3.1f);
+        Assert.Equal(200f, scene.handler.transform.GetChild(0).position.z);
+        Assert.Equal(200f, scene.handler.transform.GetChild(1).position.z);
         Play();
         Shield();
         Transform first = scene.path.transform.GetChild(0), last = scene.path.transform.GetChild(2);
@@ -102,6 +118,13 @@ public class JobTests : GameTest
         Assert.True(first.GetComponentInChildren<Object_Droping>().GetComponentInParent<Animator>().GetBool("Yes"));
         Wait(2);
         Assert.Equal(last.position.z + PathManager.chunkSize, first.position.z, 2);
+        // The recycled chunk spawns one power-up.
+        int powerUps = 0;
+        for (int i = 0; i < first.childCount; i++)
+        {
+            powerUps += scene.powerUps.ContainsKey(first.GetChild(i).tag) ? 1 : 0;
+        }
+        Assert.Equal(1, powerUps);
         Assert.True(scene.path.speed > 1);
         Assert.NotNull(first.GetComponentInChildren<RotateScript>());
         Assert.Equal(0f, scene.curvedWorld._V_CW_Bend_Y);
@@ -128,6 +151,8 @@ public class JobTests : GameTest
     public void PowerUpsMagnetShieldBoosterDoubleCoinsAndRedDiamonds()
     {
         Launch();
+        // No pooled coin comes near, so only the coins placed here count.
+        scene.handler.gameObject.SetActive(false);
         Play();
         Touch(scene.powerUps["Magnet"]);
         Assert.True(_GameManager.Instance.magnetOn);
@@ -470,8 +495,11 @@ public class JobTests : GameTest
         Input.acceleration = new Vector3(1, 0, -1);
         Wait(1);
         Assert.True(scene.runner.transform.position.x > start.x);
-        Assert.True(scene.runner.transform.position.y < start.y);
+        // Gravity builds up the fall speed: about 10 units in the first second.
+        Assert.True(scene.runner.transform.position.y < start.y - 5);
+        float y = scene.runner.transform.position.y;
         Tap("_PlayerMovement.Jump");
+        Assert.True(scene.runner.transform.position.y > y);
         Assert.True(scene.runner.GetComponent<Animator>().GetBool("Jump"));
         Wait(0.2f);
         Assert.False(scene.runner.GetComponent<Animator>().GetBool("Jump"));

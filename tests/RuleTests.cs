@@ -143,6 +143,10 @@ public class RuleTests : GameTest
         reverse.delay = 0.5f;
         reverse.playReverse();
         CanvasGroup reversed = reverse.GetComponent<CanvasGroup>();
+        TransitionAlpha reverseLoop = Fade(TweenType.Loop, false);
+        int loops = 0;
+        reverseLoop.completeAction.AddListener(() => loops++);
+        reverseLoop.playReverse();
         Wait(0.4f);
         Assert.Equal(1f, reversed.alpha);
         Wait(0.2f);
@@ -154,6 +158,7 @@ public class RuleTests : GameTest
         Assert.Equal(1f, reversed.alpha);
         Assert.Equal(1, completed);
         Assert.True(pingPong.alpha > 0.5f);
+        Assert.Equal(1, loops);
     }
 
     [Fact]

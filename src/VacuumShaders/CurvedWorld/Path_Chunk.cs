@@ -52,7 +52,7 @@ namespace VacuumShaders.CurvedWorld
                 PathManager.get.DestroyChunk(this);
                 Destroy(gm);
                 Destroy(hu);
-                SpawnObject();
+                CoinsSpawner();
                 PowerUpSpawner();
             }
         }

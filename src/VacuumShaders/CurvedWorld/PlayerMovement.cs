@@ -106,7 +106,7 @@ namespace VacuumShaders.CurvedWorld
         }
 
         /// <summary>
-        /// Every collision ends with isTriger false, which leaves steering enabled.
+        /// A wall stops steering until the collision ends. Other collisions leave it as it is.
         /// </summary>
         private void OnCollisionEnter(Collision col)
         {
@@ -114,7 +114,6 @@ namespace VacuumShaders.CurvedWorld
             {
                 isTriger = true;
             }
-            isTriger = false;
 
 
 
