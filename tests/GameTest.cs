@@ -31,9 +31,11 @@ public abstract class GameTest : IDisposable
         Console.SetOut(console);
     }
 
-    protected void Launch()
+    // `arrange` changes the built scene before it loads, as the inspector would.
+    protected void Launch(Action arrange = null)
     {
         scene = new SceneBuilder();
+        arrange?.Invoke();
         Engine.Load();
         Engine.Frame();
     }

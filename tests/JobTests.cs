@@ -89,13 +89,13 @@ public class JobTests : GameTest
     [Fact]
     public void TheWorldScrollsRecyclesAndBends()
     {
-        scene = new SceneBuilder();
         // A pick never repeats the slot used last, so two pooled objects take turns. Placed
         // beyond the bridge, they never reach its trigger ahead of the player.
-        scene.handler.objectsToSpwn = new[] { scene.firePrefab, scene.handler.objectsToSpwn[3] };
-        scene.handler.minRange = scene.handler.maxRange = 200;
-        Engine.Load();
-        Engine.Frame();
+        Launch(() =>
+        {
+            scene.handler.objectsToSpwn = new[] { scene.firePrefab, scene.handler.objectsToSpwn[3] };
+            scene.handler.minRange = scene.handler.maxRange = 200;
+        });
         Wait(3.1f);
         Assert.Equal(200f, scene.handler.transform.GetChild(0).position.z);
         Assert.Equal(200f, scene.handler.transform.GetChild(1).position.z);
