@@ -73,7 +73,7 @@ public class Timer : MonoBehaviour
         _SoundManager.Instance.TickSound();
         yield return new WaitForSeconds(1f);
         _SoundManager.Instance.TickSound();
-        timerText.text = ("Go!!").ToString();
+        timerText.text = "Go!!";
         yield return new WaitForSeconds(1f);
 
         timerText.gameObject.SetActive(false);
@@ -116,7 +116,7 @@ public class Timer : MonoBehaviour
         _SoundManager.Instance.TickSound();
         yield return new WaitForSeconds(1f);
 
-        timerText.text = ("Go!!").ToString();
+        timerText.text = "Go!!";
         _SoundManager.Instance.TickSound();
         yield return new WaitForSeconds(1f);
 
