@@ -12,7 +12,6 @@ public class Timer : MonoBehaviour
     public Image moreGamesBtn;
     public Sprite moreGamesImage1;
     public Sprite moreGamesImage2;
-    public static Timer time;
 
     public CanvasGroup hud;
 
@@ -21,7 +20,7 @@ public class Timer : MonoBehaviour
     /// </summary>
     private void Awake()
     {
-        time = this;
+        instance = this;
         InvokeRepeating("ChangeMoreGamesSprite",0.2f,0.7f);
     }
 

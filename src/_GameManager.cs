@@ -242,7 +242,7 @@ public class _GameManager : MonoBehaviour
         ColliderReset(false);
         PlayerInput.enabled = true;
         VacuumShaders.CurvedWorld.PathManager.get.StopGame();
-        Timer.time.RestartWait();
+        Timer.instance.RestartWait();
 
         _GameManager.Instance.googleanalytic.LogScreen("GamePlayScene");
     }
@@ -267,7 +267,7 @@ public class _GameManager : MonoBehaviour
     /// </summary>
     public void ResumeGame()
     {
-        Timer.time.StartTimer();
+        Timer.instance.StartTimer();
         _SoundManager.Instance.Play_Gameplay_Sound();
         Time.timeScale = 1f;
         _SoundManager.Instance.Play_ButtonClick_Sound();
@@ -485,7 +485,7 @@ public class _GameManager : MonoBehaviour
         VacuumShaders.CurvedWorld.PathManager.get.ReGeneratePath();
         isPlayerDead = false;
         _GameOver.SetActive(false);
-        Timer.time.RestartWait();
+        Timer.instance.RestartWait();
         CancelInvoke("CountDown");
 
 
@@ -523,7 +523,7 @@ public class _GameManager : MonoBehaviour
         VacuumShaders.CurvedWorld.PathManager.get.ReGeneratePath();
         isPlayerDead = false;
         _GameOver.SetActive(false);
-        Timer.time.RestartWait();
+        Timer.instance.RestartWait();
         CancelInvoke("CountDown");
 
 

@@ -21,9 +21,9 @@ public class JobTests : GameTest
         Assert.Equal("40", scene.scoreManager.Total_Coins.text);
         Assert.Contains("[Analytics] session start", Printed);
         Wait(0.3f);
-        Assert.Same(Timer.time.moreGamesImage1, Timer.time.moreGamesBtn.sprite);
+        Assert.Same(Timer.instance.moreGamesImage1, Timer.instance.moreGamesBtn.sprite);
         Wait(0.7f);
-        Assert.Same(Timer.time.moreGamesImage2, Timer.time.moreGamesBtn.sprite);
+        Assert.Same(Timer.instance.moreGamesImage2, Timer.instance.moreGamesBtn.sprite);
     }
 
     [Fact]
