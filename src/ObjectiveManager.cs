@@ -38,9 +38,8 @@ public class ObjectiveManager : MonoBehaviour
         isObjectiveComplete = GetObjectives().ToList();
         if (isObjectiveComplete.Count > 1)
         {
-            int Length  = isObjectiveComplete.Count;
             // The saved array must not be longer than _ListOfObjectives.
-            for (int i =0; i < Length; i++)
+            for (int i =0; i < isObjectiveComplete.Count; i++)
             {
                 _ListOfObjectives[i].isOn = isObjectiveComplete[i];
             }
@@ -129,9 +128,8 @@ public class ObjectiveManager : MonoBehaviour
     /// </summary>
     public void GameOver()
     {
-        int Length = _ListOfObjectives.Count;
         isObjectiveComplete.Clear();
-        for (int i =0; i < Length;i++)
+        for (int i =0; i < _ListOfObjectives.Count;i++)
         {
             isObjectiveComplete.Add(_ListOfObjectives[i].isOn);
         }

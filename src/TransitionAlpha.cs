@@ -121,16 +121,14 @@ public static class Easing
 
     public static float EaseInQuad(float t, float b, float c, float d)
     {
-        float change = c;
         t = t / d;
-        return change * t * t + b;
+        return c * t * t + b;
     }
 
     public static float EaseOutQuad(float t, float b, float c, float d)
     {
-        float change = -c;
         t = t / d;
-        return change * t * (t - 2) + b;
+        return -c * t * (t - 2) + b;
     }
 }
 

@@ -49,9 +49,6 @@ public class _PlayerMovement : MonoBehaviour
         // player's rotation. The vertical speed from Jump and gravity is kept.
         moveDirection = new Vector3(Input.acceleration.x/2, moveDirection.y, 0f);
         moveDirection = transform.TransformDirection(moveDirection);  
-        Vector3 vec = transform.position;
-
-        transform.position = vec;
     }
 
 
