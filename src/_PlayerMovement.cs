@@ -88,7 +88,7 @@ public class _PlayerMovement : MonoBehaviour
     {
         forwardSpeed = 40;
         jumpSpeed = 1000;
-        transform.rotation = Quaternion.Euler(new Vector3(0f,0f,0f));
+        transform.rotation = Quaternion.identity;
     }
 
     public void SpeedUp()
