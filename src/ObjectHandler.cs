@@ -33,11 +33,11 @@ public class ObjectHandler : MonoBehaviour
         time = spwningTime;
         for (int i = 0; i < objectsToSpwn.Length; i++)
         {
-            GameObject temp = Instantiate(objectsToSpwn[i]);
-            temp.GetComponent<ObjectScripts>().index = i;
-            temp.SetActive(false);
-            temp.transform.SetParent(transform);
-            objectList.Add(temp);
+            GameObject pooled = Instantiate(objectsToSpwn[i]);
+            pooled.GetComponent<ObjectScripts>().index = i;
+            pooled.SetActive(false);
+            pooled.transform.SetParent(transform);
+            objectList.Add(pooled);
         }
 
         // The repeat rate is read once here, so changing spwningTime later has no effect.
@@ -63,30 +63,30 @@ public class ObjectHandler : MonoBehaviour
 
         }
 
-        GameObject temp = objectList[nextIndex].gameObject;
+        GameObject picked = objectList[nextIndex];
 
         // The tag decides placement. Fire goes in the centre, LFire at x -1.5 and RFire at x 1.5.
         // A coin sits low at a random x, and anything else is raised to height 2.
-        if (temp.CompareTag("Fire"))
+        if (picked.CompareTag("Fire"))
         {
-            temp.transform.position = new Vector3(0, 0, Random.Range(minRange, maxRange));
+            picked.transform.position = new Vector3(0, 0, Random.Range(minRange, maxRange));
 
         }
-        else if (temp.CompareTag("LFire"))
+        else if (picked.CompareTag("LFire"))
         {
-            temp.transform.position = new Vector3(-1.5f, 0, Random.Range(minRange, maxRange));
+            picked.transform.position = new Vector3(-1.5f, 0, Random.Range(minRange, maxRange));
         }
-        else if (temp.CompareTag("RFire"))
+        else if (picked.CompareTag("RFire"))
         {
-            temp.transform.position = new Vector3(1.5f, 0, Random.Range(minRange, maxRange));
+            picked.transform.position = new Vector3(1.5f, 0, Random.Range(minRange, maxRange));
         }
-        else if (temp.CompareTag("coin"))
+        else if (picked.CompareTag("coin"))
         {
-            temp.transform.position = new Vector3(Random.Range(-2f, 2f), 0.7f, Random.Range(minRange, maxRange));
+            picked.transform.position = new Vector3(Random.Range(-2f, 2f), 0.7f, Random.Range(minRange, maxRange));
         }
         else
         {
-            temp.transform.position = new Vector3(Random.Range(-2f, 2f), 2, Random.Range(minRange, maxRange));
+            picked.transform.position = new Vector3(Random.Range(-2f, 2f), 2, Random.Range(minRange, maxRange));
         }
 
         // Reactivating an object that is still active only moves it.

@@ -27,7 +27,7 @@ public class ObjectiveManager : MonoBehaviour
 
     public bool isObjectiveClear;
 
-    int index;
+    int showIndex;
     private void Awake()
     {
         Instance = this;
@@ -83,10 +83,10 @@ public class ObjectiveManager : MonoBehaviour
     /// </summary>
     public void UpdateObjective(int key, string value)
     {
-        string temp = key + value;
-        if (_ObjectiveList.Contains(temp))
+        string objective = key + value;
+        if (_ObjectiveList.Contains(objective))
         {
-            int index = _ObjectiveList.IndexOf(temp);
+            int index = _ObjectiveList.IndexOf(objective);
             if (_ListOfObjectives[index].isOn)
             {
                 return;
@@ -106,16 +106,16 @@ public class ObjectiveManager : MonoBehaviour
     /// </summary>
     void UpdateShowObjective(int key, string value)
     {
-        if (index <= 2)
+        if (showIndex <= 2)
         {
-            showUpToggle[index].gameObject.SetActive(true);
-            showUpToggle[index].GetComponentInChildren<Text>().text = key + " " + value;
-            showUpToggle[index].isOn = true;
-            index++;
+            showUpToggle[showIndex].gameObject.SetActive(true);
+            showUpToggle[showIndex].GetComponentInChildren<Text>().text = key + " " + value;
+            showUpToggle[showIndex].isOn = true;
+            showIndex++;
         }
         else
         {
-            index = 0;
+            showIndex = 0;
             
         }
 

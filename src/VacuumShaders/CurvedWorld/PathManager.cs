@@ -54,11 +54,11 @@ namespace VacuumShaders.CurvedWorld
         {
             for (int i = 0; i < chunks.Length; i++)
             {
-                GameObject temp = Instantiate(chunks[i]);              
+                GameObject chunk = Instantiate(chunks[i]);              
                 // Chunk i starts at z = i * 114.22, so the third chunk sits at 228.44.
-                temp.transform.position = new Vector3(0, -9, i * chunkSize);
-                lastChunk = temp;
-                temp.transform.SetParent(transform);
+                chunk.transform.position = new Vector3(0, -9, i * chunkSize);
+                lastChunk = chunk;
+                chunk.transform.SetParent(transform);
             }
         }
 

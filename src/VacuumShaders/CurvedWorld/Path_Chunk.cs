@@ -10,10 +10,10 @@ namespace VacuumShaders.CurvedWorld
         public Transform Coinspawner;
         public GameObject[] powerUps;
         public GameObject[] PowerUpSpawnPos;
-        GameObject gm;
-        GameObject hu;
+        GameObject spawnedCoins;
+        GameObject spawnedPowerUp;
         int number;
-        int value;
+        int nextCoinsIndex;
         /// <summary>
         /// Chunks tagged "1" spawn nothing at start. Every chunk spawns pickups once it is
         /// recycled.
@@ -50,8 +50,8 @@ namespace VacuumShaders.CurvedWorld
             {
 
                 PathManager.get.DestroyChunk(this);
-                Destroy(gm);
-                Destroy(hu);
+                Destroy(spawnedCoins);
+                Destroy(spawnedPowerUp);
                 CoinsSpawner();
                 PowerUpSpawner();
             }
@@ -61,12 +61,12 @@ namespace VacuumShaders.CurvedWorld
         {
             // Instantiates the index picked on the previous call, then picks the next one. The
             // first spawn always uses coins[0].
-            gm = Instantiate(coins[value]);
+            spawnedCoins = Instantiate(coins[nextCoinsIndex]);
 
-            value = UnityEngine.Random.Range(0, coins.Length);
+            nextCoinsIndex = UnityEngine.Random.Range(0, coins.Length);
 
-            gm.transform.position = Coinspawner.transform.position;
-            gm.transform.SetParent(gameObject.transform);
+            spawnedCoins.transform.position = Coinspawner.transform.position;
+            spawnedCoins.transform.SetParent(gameObject.transform);
         }
 
 
@@ -77,11 +77,11 @@ namespace VacuumShaders.CurvedWorld
                 return;
 
             }
-            hu = Instantiate(powerUps[UnityEngine.Random.Range(0,powerUps.Length)]);
+            spawnedPowerUp = Instantiate(powerUps[UnityEngine.Random.Range(0,powerUps.Length)]);
             // Places the power-up 1.5 units above a random spawn point and parents it so it
             // travels with the chunk.
-            hu.transform.position = PowerUpSpawnPos[UnityEngine.Random.Range(0, PowerUpSpawnPos.Length)].transform.position + new Vector3(0, 1.5f, 0);
-            hu.transform.parent = gameObject.transform;
+            spawnedPowerUp.transform.position = PowerUpSpawnPos[UnityEngine.Random.Range(0, PowerUpSpawnPos.Length)].transform.position + new Vector3(0, 1.5f, 0);
+            spawnedPowerUp.transform.parent = gameObject.transform;
 
         }
         void SpawnObject()
